@@ -38,6 +38,11 @@ public class RemoteSettingsTests {
 		Assert.Equal("Backup", Launch.Run().PublisherName);
 		Launch.Prepare();
 		Assert.Equal("Example+Studio", Launch.Run().PublisherName);
+		const string Page = "<html><body><p>Maintenance<br></body></html>";
+		Launch.Prepare(main: Page, backup: Launch.Remote(Publisher, "name=\"Backup\""));
+		Assert.Equal("Backup", Launch.Run().PublisherName);
+		Launch.Prepare(main: Page, backup: Page);
+		Assert.Equal("Example+Studio", Launch.Run().PublisherName);
 		Launch.Prepare(main: Launch.Remote(Publisher, "name=\"Main\""));
 		Launch.LaterLaunch();
 		Application.internetReachability = NetworkReachability.NotReachable;

@@ -85,8 +85,9 @@ public class IntegerReadXML : IntegerMoreGames {
 	}
 
 	/// <summary>
-	/// Sources are tried in order: main URL, backup URL, then the bundled Resources file. When
-	/// offline, both downloads are skipped. readDataToVariables runs on every path.
+	/// Sources are tried in order: main URL, backup URL, then the bundled Resources file; a
+	/// download that fails or is not XML falls to the next. When offline, both downloads are
+	/// skipped. readDataToVariables runs on every path.
 	/// </summary>
 	public IEnumerator LoadXMLData()
 	{
@@ -95,15 +96,23 @@ public class IntegerReadXML : IntegerMoreGames {
 		if (IsInternetAvailable ()) {
 			WWW xmlWWW = new WWW(AdIDs.XML_Url);
 			yield return xmlWWW;	
+			bool loaded = false;
 			if(xmlWWW.error==null)
 			{
 				xmlDoc = new XmlDocument();
 				// A null resolver stops the parser from fetching external DTDs or entities named
 				// in the downloaded text.
 				xmlDoc.XmlResolver = null;
-				xmlDoc.LoadXml(xmlWWW.text);
+				try
+				{
+					xmlDoc.LoadXml(xmlWWW.text);
+					loaded = true;
+				}
+				catch (XmlException)
+				{
+				}
 			}
-			else
+			if(!loaded)
 			{
 				xmlWWW = new WWW(AdIDs.Backup_XML_Url);
 				yield return xmlWWW;	
@@ -111,9 +120,16 @@ public class IntegerReadXML : IntegerMoreGames {
 				{
 					xmlDoc = new XmlDocument();
 					xmlDoc.XmlResolver = null;
-					xmlDoc.LoadXml(xmlWWW.text);
+					try
+					{
+						xmlDoc.LoadXml(xmlWWW.text);
+						loaded = true;
+					}
+					catch (XmlException)
+					{
+					}
 				}
-				else
+				if(!loaded)
 				{
 					LoadLocalXML();
 				}

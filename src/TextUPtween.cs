@@ -28,7 +28,7 @@ public class TextUPtween : MonoBehaviour {
         iTween.FadeTo(this.gameObject, iTween.Hash("alpha", 1, "time", 0, "delay", 0, "easetype", iTween.EaseType.linear));
         // Fades out between 0.5 and 1 second while the move runs on to 1.5 seconds.
         iTween.FadeTo(this.gameObject, iTween.Hash("alpha", 0, "time", 0.5, "delay", 0.5, "easetype", iTween.EaseType.linear));
-        iTween.MoveTo(this.gameObject, iTween.Hash("y", this.gameObject.transform.position.y + 0.5f, "time", 1.5, "islocal", true, "delay", 0.01, "easetype", iTween.EaseType.easeOutSine));
+        iTween.MoveTo(this.gameObject, iTween.Hash("y", this.gameObject.transform.localPosition.y + 0.5f, "time", 1.5, "islocal", true, "delay", 0.01, "easetype", iTween.EaseType.easeOutSine));
         // The 5-second delay outlasts every tween.
         Destroy(this.gameObject, 5f);
     }
