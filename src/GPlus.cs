@@ -64,11 +64,11 @@ using UnityEngine;
             }
         }
 
-        public void SetPosition(int xxx, int yyy)
+        public void SetPosition(int x, int y)
         {
             if (PlusButton != null)
             {
-                PlusButton.SetPosition(xxx, yyy);
+                PlusButton.SetPosition(x, y);
             }
         }
     }
