@@ -557,99 +557,98 @@ public class IntegerReadXML : IntegerMoreGames {
 		XmlDocument editorDocument = new XmlDocument();
 		editorDocument.Load(assetsPath);
 
-		XmlNodeList admobs=null;
-		admobs=editorDocument.SelectNodes("//adsetup/AdmobID");
-		foreach(XmlNode xn in admobs)
+		XmlNodeList nodes=editorDocument.SelectNodes("//adsetup/AdmobID");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText= AdIDs.Admob_ID;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/AppodealKey");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/AppodealKey");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText= AdIDs.AppodealKey;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/XmlUrl");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/XmlUrl");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.XML_Url;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/BackUpXmlUrl");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/BackUpXmlUrl");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.Backup_XML_Url;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/LocalXmlFileName");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/LocalXmlFileName");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.Resources_XML_FileName;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/XmlID");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/XmlID");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.Xml_ID.ToString();
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/IsPortraitGame");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/IsPortraitGame");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.IsPortraitGame.ToString();
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/NextLevel");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/NextLevel");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.NextLevel;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/LevelLoadTime");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/LevelLoadTime");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.NextLevelLoadTime.ToString();
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/AdDelayTime");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/AdDelayTime");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.AdDelayTime.ToString();
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/ClientID");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/ClientID");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.ClientID;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/LeaderBoardID");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/LeaderBoardID");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.LeaderBoardID;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/MarketLink");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/MarketLink");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.GameUrl;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/GameName");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/GameName");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.GameName;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/GameCaption");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/GameCaption");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.GameCaption;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/GameIconURL");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/GameIconURL");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.IconURL;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/GameDescription");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/GameDescription");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.Description;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/GamePackageName");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/GamePackageName");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.GamePackageName;
 		}
-		admobs=editorDocument.SelectNodes("//adsetup/GoogleIABKey");
-		foreach(XmlNode xn in admobs)
+		nodes=editorDocument.SelectNodes("//adsetup/GoogleIABKey");
+		foreach(XmlNode xn in nodes)
 		{
 			xn.InnerText = AdIDs.GoogleIABKey;
 		}
@@ -664,8 +663,7 @@ public class IntegerReadXML : IntegerMoreGames {
 	{
 		XmlDocument editorDocument = new XmlDocument();
 		TextAsset textAsset = (TextAsset)Resources.Load("EditorDetails");
-		string xmlText = textAsset.text;
-		editorDocument.LoadXml (xmlText);
+		editorDocument.LoadXml (textAsset.text);
 
 		AdIDs.Admob_ID = editorDocument.SelectNodes("adsetup/AdmobID")[0].InnerText;
 		AdIDs.AppodealKey = editorDocument.SelectNodes("adsetup/AppodealKey")[0].InnerText;
