@@ -32,7 +32,7 @@ public class Text_Up : MonoBehaviour
     {
 
     }
-    public void TextUp(GUIText Text_Source, int String_ToShow)
+    public void TextUp(GUIText Text_Source, int Number_ToShow)
     {
 
         if (Text_Source != null)
@@ -43,7 +43,7 @@ public class Text_Up : MonoBehaviour
             // A zero-time fade to full alpha makes each call start visible, even after a previous
             // fade-out.
             iTween.FadeTo(this.gameObject, iTween.Hash("alpha", 1, "time", 0, "delay", 0, "easetype", iTween.EaseType.linear));
-            GetComponent<GUIText>().text = "+" + String_ToShow.ToString();
+            GetComponent<GUIText>().text = "+" + Number_ToShow.ToString();
             iTween.FadeTo(this.gameObject, iTween.Hash("alpha", 0, "time", 1, "delay", 0.1, "easetype", iTween.EaseType.linear));
 
             // Rises 0.055 in local y over one second, e.g. from 0.5 to 0.555, read from the
@@ -52,7 +52,7 @@ public class Text_Up : MonoBehaviour
             print("Text_Up");
         }
     }
-    public void TextUpClone(GUIText Text_Source, int String_ToShow, Vector3 Pos)
+    public void TextUpClone(GUIText Text_Source, int Number_ToShow, Vector3 Pos)
     {
 
         if (Text_Source != null)
@@ -62,7 +62,7 @@ public class Text_Up : MonoBehaviour
             Clone = Instantiate(MainText, Camera.main.WorldToViewportPoint(Pos), Quaternion.identity) as GameObject;
             Clone.gameObject.SetActive(true);
          
-            Clone.GetComponent<GUIText>().text = "+" + String_ToShow;
+            Clone.GetComponent<GUIText>().text = "+" + Number_ToShow;
             // Integer division: a screen 1050 pixels wide gives size 30.
             Clone.GetComponent<GUIText>().fontSize=(Screen.width/35);
         
@@ -70,7 +70,7 @@ public class Text_Up : MonoBehaviour
         
         }
     }
-    public void TextUpClone2(GUIText Text_Source, int String_ToShow, Vector3 Pos)
+    public void TextUpClone2(GUIText Text_Source, int Number_ToShow, Vector3 Pos)
     {
 
         if (Text_Source != null)
